@@ -3,9 +3,6 @@ using Kelpie.Abstractions.Models;
 
 namespace Kelpie.Abstractions.Interfaces;
 
-/// <summary>
-/// Creates, reads, updates and deletes the records of a type that implements IKelpieData.
-/// </summary>
 public interface IKelpieService
 {
     /// <summary>
@@ -26,9 +23,6 @@ public interface IKelpieService
         CancellationToken cancellationToken = default)
         where T : class, IKelpieData;
 
-    /// <summary>
-    /// Gives the records that match the filter.
-    /// </summary>
     Task<PaginationContainer<T>?> Read<T, TFilter>(
         TFilter filter,
         ClaimsPrincipal claimsPrincipal = null!,
@@ -48,9 +42,6 @@ public interface IKelpieService
         CancellationToken cancellationToken = default)
         where T : IKelpieData;
 
-    /// <summary>
-    /// Deletes the records that match the filter.
-    /// </summary>
     Task Delete<T, TFilter>(
         TFilter filter,
         ClaimsPrincipal claimsPrincipal = null!,

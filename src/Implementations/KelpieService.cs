@@ -33,9 +33,7 @@ public class KelpieService(HttpClient httpClient) : IKelpieService
         RequestBuilder builder = GetBaseBuilder<T>().SetMethod(HttpMethod.Put).AddPath("Create")
             .SetBody(new JsonBody(kelpieBody));
         
-        // The response status is not checked here, so an error response's body is returned as the
-        // id string.
-        return await (await httpClient.SendAsync(builder.Build(), cancellationToken))
+        return await (await httpClient.SendAsync(builder.Build(), cancellationToken)).EnsureSuccessStatusCode()
             .ReadContentAsString(cancellationToken);
     }
 
@@ -55,7 +53,7 @@ public class KelpieService(HttpClient httpClient) : IKelpieService
         RequestBuilder builder = GetBaseBuilder<T>().SetMethod(HttpMethod.Post).AddPath("Read", id)
             .SetBody(new JsonBody(kelpieBody));
 
-        return await (await httpClient.SendAsync(builder.Build(), cancellationToken))
+        return await (await httpClient.SendAsync(builder.Build(), cancellationToken)).EnsureSuccessStatusCode()
             .ReadJsonContent<T?>(cancellationToken);
     }
 
@@ -82,11 +80,11 @@ public class KelpieService(HttpClient httpClient) : IKelpieService
         RequestBuilder builder = GetBaseBuilder<T>().SetMethod(HttpMethod.Post).AddPath("Read")
             .SetBody(new JsonBody(kelpieBody));
 
-        return await (await httpClient.SendAsync(builder.Build(), cancellationToken))
+        return await (await httpClient.SendAsync(builder.Build(), cancellationToken)).EnsureSuccessStatusCode()
             .ReadJsonContent<PaginationContainer<T>?>(cancellationToken);
     }
 
-    public virtual Task Update<T>(
+    public virtual async Task Update<T>(
         T data,
         ClaimsPrincipal claimsPrincipal = null!,
         CancellationToken cancellationToken = default)
@@ -102,12 +100,10 @@ public class KelpieService(HttpClient httpClient) : IKelpieService
         RequestBuilder builder = GetBaseBuilder<T>().SetMethod(HttpMethod.Patch).AddPath("Update")
             .SetBody(new JsonBody(kelpieBody));
 
-        // The response is neither awaited nor checked, so the returned task completes without
-        // reporting a failed update.
-        return httpClient.SendAsync(builder.Build(), cancellationToken);
+        (await httpClient.SendAsync(builder.Build(), cancellationToken)).EnsureSuccessStatusCode();
     }
 
-    public virtual Task Delete<T>(
+    public virtual async Task Delete<T>(
         string id,
         ClaimsPrincipal claimsPrincipal = null!,
         CancellationToken cancellationToken = default)
@@ -124,10 +120,10 @@ public class KelpieService(HttpClient httpClient) : IKelpieService
         RequestBuilder builder = GetBaseBuilder<T>().SetMethod(HttpMethod.Delete).AddPath("Delete", id)
             .SetBody(new JsonBody(kelpieBody));
 
-        return httpClient.SendAsync(builder.Build(), cancellationToken);
+        (await httpClient.SendAsync(builder.Build(), cancellationToken)).EnsureSuccessStatusCode();
     }
 
-    public virtual Task Delete<T, TFilter>(
+    public virtual async Task Delete<T, TFilter>(
         TFilter filter,
         ClaimsPrincipal claimsPrincipal = null!,
         CancellationToken cancellationToken = default)
@@ -144,7 +140,7 @@ public class KelpieService(HttpClient httpClient) : IKelpieService
         RequestBuilder builder = GetBaseBuilder<T>().SetMethod(HttpMethod.Delete).AddPath("Delete")
             .SetBody(new JsonBody(kelpieBody));
 
-        return httpClient.SendAsync(builder.Build(), cancellationToken);
+        (await httpClient.SendAsync(builder.Build(), cancellationToken)).EnsureSuccessStatusCode();
     }
     
     private RequestBuilder GetBaseBuilder<T>() where T : IKelpieData

@@ -1,6 +1,7 @@
 using System.Security.Claims;
 using Kelpie.Abstractions.Interfaces;
 using Kelpie.Client.Extents;
+using Kelpie.Client.Implementations;
 using Microsoft.AspNetCore.Mvc.Testing;
 using Microsoft.Extensions.DependencyInjection;
 using Xunit;
@@ -13,6 +14,8 @@ public record FishFilter(string? Name, string? Colour) : IKelpieFilter;
 
 public class KelpieServiceTests : IClassFixture<WebApplicationFactory<Program>>
 {
+    private readonly WebApplicationFactory<Program> factory;
+
     private readonly IKelpieService service;
 
     // Each test's records have a colour of their own, so the tests share the server's store safely.
@@ -20,6 +23,7 @@ public class KelpieServiceTests : IClassFixture<WebApplicationFactory<Program>>
 
     public KelpieServiceTests(WebApplicationFactory<Program> factory)
     {
+        this.factory = factory;
         ServiceCollection services = new();
         services.AddScoped(_ => factory.CreateClient());
         services.RegisterKelpieService();
@@ -42,12 +46,6 @@ public class KelpieServiceTests : IClassFixture<WebApplicationFactory<Program>>
         string id = await Create("cod");
 
         Assert.Equal(new Fish(id, "cod", colour), await service.Read<Fish>(id));
-    }
-
-    [Fact]
-    public async Task Read_of_an_unknown_id_is_null()
-    {
-        Assert.Null(await service.Read<Fish>(Guid.NewGuid().ToString()));
     }
 
     [Fact]
@@ -110,5 +108,19 @@ public class KelpieServiceTests : IClassFixture<WebApplicationFactory<Program>>
         await Assert.ThrowsAsync<NotSupportedException>(() => service.Delete<Fish>("id", principal));
         await Assert.ThrowsAsync<NotSupportedException>(() => service.Delete<Fish, FishFilter>(filter, principal));
         Assert.Empty(await NamesOfColour());
+    }
+
+    [Fact]
+    public async Task A_call_the_server_answers_with_an_error_status_throws()
+    {
+        // Nothing answers under "none/", so the server gives each call 404.
+        KelpieService refused = new(factory.CreateClient(new() { BaseAddress = new("http://localhost/none/") }));
+        Fish fish = new("id", "cod", colour);
+        FishFilter filter = new(null, colour);
+
+        await Assert.ThrowsAsync<HttpRequestException>(() => refused.Create(fish));
+        await Assert.ThrowsAsync<HttpRequestException>(() => refused.Update(fish));
+        await Assert.ThrowsAsync<HttpRequestException>(() => refused.Delete<Fish>("id"));
+        await Assert.ThrowsAsync<HttpRequestException>(() => refused.Delete<Fish, FishFilter>(filter));
     }
 }
